@@ -6,7 +6,8 @@ namespace DRADENOR.ESAPCEAGENT.DATA
     /// <summary>
     /// Entity Framework context for the portal. The base constructor receives the static connection
     /// string before the body runs, and the body then replaces it with one chosen from
-    /// Variables_Globales.Developpement.
+    /// Variables_Globales.Developpement, or with the connection string named ContextEspaceAgent
+    /// when the calling program's config has one.
     /// </summary>
     public class ContextEspaceAgent : DbContext
     {
@@ -53,6 +54,8 @@ namespace DRADENOR.ESAPCEAGENT.DATA
                 ContextEspaceAgent.Base_a_Utiliser = "Server=203.0.113.20\\SQLNFI;" + "Database=DRADENOR_EspaceAgent;" + str_login_mdp;
             }
 
+            var configuree = System.Configuration.ConfigurationManager.ConnectionStrings["ContextEspaceAgent"];
+            if (configuree != null) str_Connection_String = configuree.ConnectionString;
             this.Database.Connection.ConnectionString = str_Connection_String;
             // With lazy loading off, related rows are never fetched on access. Callers must query
             // them explicitly.

@@ -7,8 +7,9 @@ namespace DRADENOR.ESAPCEAGENT.DATA.Migrations
     {
         public override void Up()
         {
-            // Amounts are stored as double and Destination as a single-precision float. The agent
-            // and service-department ids are plain ints with no foreign key constraint.
+            // Amounts and prices are stored as double, Destination and TVA as single-precision
+            // floats. The agent, service-department and supplier ids are plain ints with no foreign
+            // key constraint.
             CreateTable(
                 "dbo.Demandes",
                 c => new
@@ -23,6 +24,12 @@ namespace DRADENOR.ESAPCEAGENT.DATA.Migrations
                         EADEM_ReferenceDemandeId = c.String(),
                         EADEM_ServiceDepartementId = c.Int(nullable: false),
                         EADEM_Raison = c.String(),
+                        EADEM_Objet = c.String(),
+                        EADEM_Prix = c.Double(nullable: false),
+                        EADEM_Quantite = c.Int(nullable: false),
+                        EADEM_TVA = c.Single(nullable: false),
+                        EADEM_CoutTTC = c.Double(nullable: false),
+                        EADEM_IdFournisseur = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.EADEM_Id);
             

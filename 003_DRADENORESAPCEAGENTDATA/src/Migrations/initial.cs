@@ -32,6 +32,9 @@ namespace DRADENOR.ESAPCEAGENT.DATA.Migrations
                         EASTO_Donnee = c.Binary(),
                         EASTO_NomQR = c.String(),
                         EASTO_StckBlb = c.String(),
+                        Fichier = c.Binary(),
+                        Reference = c.String(),
+                        Libelle = c.String(),
                     })
                 .PrimaryKey(t => t.EASTO_Id);
             
