@@ -21,7 +21,7 @@ namespace APIDSN
             string Siret = "", Nom = "", Prenom = "", Mdp = "";
             string Service = "", Fonction = "", CheminRetour = "", DebutPlage = "", FinPlage = "";
             string CheminDepot = "", NomFichier = "", url = "";
-            string Siren = "", id = "";
+            string Siren = "", id = "", Serveur = "";
 
             // The parameter file path is the first command-line argument. Encoding.Default reads
             // it in the machine's ANSI code page, so the file must be saved in that encoding for
@@ -29,10 +29,10 @@ namespace APIDSN
             string[] lignes = System.IO.File.ReadAllLines(args[0], System.Text.Encoding.Default);
             foreach (var v in lignes)
             {
-                // Each line is split on every '=', and only the first two pieces are used. A value
-                // must therefore not contain '=' itself: for a=b=c, only "b" is kept. Lines whose
-                // key matches no case are ignored, even if they hold no '='.
-                string[] split = v.Split('=');
+                // Each line is split on its first '=' only, so a value may itself contain '=': for
+                // a=b=c, "b=c" is kept. Lines whose key matches no case are ignored, even if they
+                // hold no '='.
+                string[] split = v.Split(new[] { '=' }, 2);
                 switch (split[0])
                 {
                     case "siret":
@@ -88,6 +88,9 @@ namespace APIDSN
                     case "siren":
                         Siren = split[1];
                         break;
+                    case "serveur":
+                        Serveur = split[1];
+                        break;
                 }
             }
             //Redefinition de l URL
@@ -103,7 +106,7 @@ namespace APIDSN
             else if (Service == "97")
             {
                 Uri_Auth = "https://test-services.net-entreprises.fr/authentifier/1.0/";
-                Uri_Depot = "https://depot-edit.dsnrg.net-entreprises.fr/";
+                Uri_Depot = "https://depot-edit.dsnrg.net-entreprises.fr/deposer-dsn/2.0/";
                 Uri_Consultation = "https://consultation-edit.dsnrg.net-entreprises.fr/";
                 Uri_Telechargement = "https://telechargement-edit.dsnrg.net-entreprises.fr/";
             }
@@ -120,6 +123,16 @@ namespace APIDSN
                 Uri_Depot = "https://depot-formation.dsnra.net-entreprises.fr/deposer-dsn/1.0";
                 Uri_Consultation = "https://consultation-formation.dsnra.net-entreprises.fr/";
                 Uri_Telechargement = "https://test-fpoc.net-entreprises.fr/";
+            }
+            // "serveur" (for example http://127.0.0.1:8080) sends every request elsewhere: each URI
+            // keeps its path and takes the scheme, host and port of that value.
+            if (Serveur != "" && Uri_Auth != "")
+            {
+                string hote = new Uri(Serveur).GetLeftPart(UriPartial.Authority);
+                Uri_Auth = hote + new Uri(Uri_Auth).AbsolutePath;
+                Uri_Depot = hote + new Uri(Uri_Depot).AbsolutePath;
+                Uri_Consultation = hote + new Uri(Uri_Consultation).AbsolutePath;
+                Uri_Telechargement = hote + new Uri(Uri_Telechargement).AbsolutePath;
             }
             // Fonction names the one operation run per invocation. An unknown value does nothing
             // and exits silently. "ListeDepotFlux" reads the "identifiant" key, "ListeFPOC" reads
@@ -225,15 +238,14 @@ Response Status Code is OK and StatusDescription is: {0}",
             string Fichier_Cheminlocal = File.ReadAllText(CheminDepot);
             string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogiciel);
 
-            // The compressed body is posted to the deposit host with the fixed path suffix
-            // appended to the configured base.
-            HttpWebRequest newReq = (HttpWebRequest)WebRequest.Create(url + "deposer-dsn/2.0/");
+            // The compressed body is posted to the deposit URI as configured for the service.
+            HttpWebRequest newReq = (HttpWebRequest)WebRequest.Create(url);
             // Use the POST method
             newReq.Method = "POST";
             //Add l entête d authentification
             newReq.Headers.Add("Content-Encoding", "gzip");
             newReq.Headers.Add("Accept-Encoding", "gzip,deflate");
-            newReq.Headers.Add("Authorization", "DSNLogin jeton=" + Token + "=");
+            newReq.Headers.Add("Authorization", "DSNLogin jeton=" + Token);
             // Chunked transfer lets the body be written without setting Content-Length first.
             newReq.SendChunked = true;
             newReq.UserAgent = "Client-DSN (" + VersionLogiciel + ")";
