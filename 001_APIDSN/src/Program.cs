@@ -126,7 +126,7 @@ namespace APIDSN
             }
             // "serveur" (for example http://127.0.0.1:8080) sends every request elsewhere: each URI
             // keeps its path and takes the scheme, host and port of that value.
-            if (Serveur != "" && Uri_Auth != "")
+            if (Serveur != "")
             {
                 string hote = new Uri(Serveur).GetLeftPart(UriPartial.Authority);
                 Uri_Auth = hote + new Uri(Uri_Auth).AbsolutePath;
