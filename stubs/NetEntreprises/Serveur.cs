@@ -109,9 +109,10 @@ namespace NetEntreprises
                 var debut = Date(m.Groups[1].Value);
                 return (200, Fiches(d => (string)d.Element("siret") == compte["siret"] && Date((string)d.Element("fiche").Element("publication")) >= debut));
             }
-            if ((m = Regex.Match(chemin, "/telecharger/retour/(\\d+)$")).Success && flux.Any(f => f.Id.ToString() == m.Groups[1].Value))
+            if ((m = Regex.Match(chemin, "/telecharger/retour/(\\d+)$")).Success)
             {
-                return (200, Retour(flux.First(f => f.Id.ToString() == m.Groups[1].Value)).ToString());
+                var retour = flux.FirstOrDefault(f => f.Id.ToString() == m.Groups[1].Value);
+                if (retour != null) return (200, Retour(retour).ToString());
             }
             if ((m = Regex.Match(chemin, "/telecharger/fiche/([^/]+)$")).Success)
             {
