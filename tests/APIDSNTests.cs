@@ -15,7 +15,7 @@ namespace BackEnd.Tests
     public class APIDSNTests : IDisposable
     {
         private readonly string dossier = Directory.CreateTempSubdirectory("apidsn").FullName;
-        private readonly string[] compte = { "siret=12345678900011", "nom=MARTIN", "prenom=Claire", "mdp=Secret=2024" };
+        private readonly string[] compte = { "siret=12345678900011", "nom=MARTIN", "prenom=Claire", "mdp=S&cret=<2024>" };
         private readonly NetEntreprises.Serveur serveur;
 
         public APIDSNTests()
@@ -79,6 +79,18 @@ namespace BackEnd.Tests
             var (sortie, xml) = Lancer("fonction=Authentifier");
             Assert.Contains("Response Status Code is OK", sortie);
             Assert.DoesNotContain("Error", sortie);
+            Assert.Null(xml);
+        }
+
+        [Fact]
+        public void NetworkFailureIsReportedNotThrown()
+        {
+            var libre = new TcpListener(IPAddress.Loopback, 0);
+            libre.Start();
+            var ferme = "serveur=http://127.0.0.1:" + ((IPEndPoint)libre.LocalEndpoint).Port;
+            libre.Stop();
+            var (sortie, xml) = Lancer("fonction=ListeDepot", "debutplage=2000-01-01", ferme);
+            Assert.Contains("Error code: ", sortie);
             Assert.Null(xml);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Security;
 using System.Text;
 using System.IO;
 using System.Xml;
@@ -24,8 +25,8 @@ namespace APIDSN
             string Siren = "", id = "", Serveur = "";
 
             // The parameter file path is the first command-line argument. Encoding.Default reads
-            // it in the machine's ANSI code page, so the file must be saved in that encoding for
-            // accented names to survive.
+            // it as UTF-8 on .NET, so the file must be saved in that encoding for accented names
+            // to survive.
             string[] lignes = System.IO.File.ReadAllLines(args[0], System.Text.Encoding.Default);
             foreach (var v in lignes)
             {
@@ -164,8 +165,8 @@ namespace APIDSN
         }
         private static void InsertSoapEnvelopeIntoWebRequest1(string xml, HttpWebRequest webRequest)
         {
-            // The body is written in the ANSI code page, matching how the parameter file was read,
-            // so the credentials go out with the same bytes they were read with.
+            // The body is written in Encoding.Default, UTF-8 on .NET, XML's default and the encoding
+            // the parameter file was read with, so the credentials go out as they were read.
             using (StreamWriter stmw = new StreamWriter(webRequest.GetRequestStream(), Encoding.Default))
             {
                 stmw.Write(xml);
@@ -191,13 +192,13 @@ namespace APIDSN
             // password. Any other service posts an empty body.
             if (Service == "25" || Service=="97") //Déclarant
             {
-                // The values are concatenated straight into the XML. A parameter containing '<' or
-                // '&' therefore changes the document structure.
-                str = "<identifiants><siret>" + Siret + "</siret><nom>" + Nom + "</nom><prenom>" + Prenom + "</prenom><motdepasse>" + Mdp + "</motdepasse><service>" + Service + "</service></identifiants>";
+                // The values are escaped into the XML, so a parameter containing '<' or '&' is sent
+                // as it is written.
+                str = "<identifiants><siret>" + SecurityElement.Escape(Siret) + "</siret><nom>" + SecurityElement.Escape(Nom) + "</nom><prenom>" + SecurityElement.Escape(Prenom) + "</prenom><motdepasse>" + SecurityElement.Escape(Mdp) + "</motdepasse><service>" + Service + "</service></identifiants>";
             }
             if(Service == "26" || Service=="94")
             {
-                str = "<identifiants><identifiant>"+Nom+"</identifiant><motdepasse>"+Mdp+"</motdepasse></identifiants>";
+                str = "<identifiants><identifiant>"+SecurityElement.Escape(Nom)+"</identifiant><motdepasse>"+SecurityElement.Escape(Mdp)+"</motdepasse></identifiants>";
             }
             InsertSoapEnvelopeIntoWebRequest1(str, newReq);
             try
@@ -224,8 +225,8 @@ Response Status Code is OK and StatusDescription is: {0}",
                 {
                     Flux_Retour = exc.Message.ToString();
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
-                    Console.WriteLine("Error code: {0}", httpResp.StatusCode);
-                    using (Stream stream = resp.GetResponseStream())
+                    Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
+                    using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
                     using (StreamReader sr = new StreamReader(stream))
                         sr.ReadToEnd();
                 }
@@ -271,6 +272,7 @@ Response Status Code is OK and StatusDescription is: {0}",
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    return;
                 }
             }
             
@@ -309,8 +311,8 @@ Response Status Code is OK and StatusDescription is: {0}",
                 {
                     Token = exc.Message.ToString();
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
-                    Console.WriteLine("Error code: {0}", httpResp.StatusCode);
-                    using (Stream stm = resp.GetResponseStream())
+                    Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
+                    using (Stream stm = resp?.GetResponseStream() ?? Stream.Null)
                     using (StreamReader sr = new StreamReader(stm))
                         sr.ReadToEnd();
                 }
@@ -362,8 +364,8 @@ Response Status Code is OK and StatusDescription is: {0}",
                 {
                     Token = exc.Message.ToString();
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
-                    Console.WriteLine("Error code: {0}", httpResp.StatusCode);
-                    using (Stream stream = resp.GetResponseStream())
+                    Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
+                    using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
                     using (StreamReader sr = new StreamReader(stream))
                         sr.ReadToEnd();
                 }
@@ -405,8 +407,8 @@ Response Status Code is OK and StatusDescription is: {0}",
                 {
                     Token = exc.Message.ToString();
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
-                    Console.WriteLine("Error code: {0}", httpResp.StatusCode);
-                    using (Stream stream = resp.GetResponseStream())
+                    Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
+                    using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
                     using (StreamReader sr = new StreamReader(stream))
                         sr.ReadToEnd();
                 }
@@ -446,8 +448,8 @@ Response Status Code is OK and StatusDescription is: {0}",
                 {
                     Token = exc.Message.ToString();
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
-                    Console.WriteLine("Error code: {0}", httpResp.StatusCode);
-                    using (Stream stream = resp.GetResponseStream())
+                    Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
+                    using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
                     using (StreamReader sr = new StreamReader(stream))
                         sr.ReadToEnd();
                 }
@@ -490,8 +492,8 @@ Response Status Code is OK and StatusDescription is: {0}",
                 {
                     Token = exc.Message.ToString();
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
-                    Console.WriteLine("Error code: {0}", httpResp.StatusCode);
-                    using (Stream stream = resp.GetResponseStream())
+                    Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
+                    using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
                     using (StreamReader sr = new StreamReader(stream))
                         sr.ReadToEnd();
                 }
@@ -537,8 +539,8 @@ Response Status Code is OK and StatusDescription is: {0}",
                 {
                     Token = exc.Message.ToString();
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
-                    Console.WriteLine("Error code: {0}", httpResp.StatusCode);
-                    using (Stream stream = resp.GetResponseStream())
+                    Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
+                    using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
                     using (StreamReader sr = new StreamReader(stream))
                         sr.ReadToEnd();
                 }

@@ -86,7 +86,7 @@ namespace NetEntreprises
             {
                 return (401, "");
             }
-            if (requete.HttpMethod == "POST" && Regex.IsMatch(chemin, "/deposer-dsn/[^/]+/?$"))
+            if (requete.HttpMethod == "POST" && Regex.IsMatch(chemin, "^/deposer-dsn/[^/]+/?$"))
             {
                 return (200, Deposer(requete.InputStream));
             }
