@@ -20,12 +20,18 @@ namespace BackEnd.Tests
 
         public APIDSNTests()
         {
+            File.WriteAllLines(Path.Combine(dossier, "compte.txt"), compte);
+            serveur = new NetEntreprises.Serveur(PortLibre(), Path.Combine(dossier, "compte.txt"), "fiches.xml");
+        }
+
+        /// <summary>A loopback port that nothing listens on.</summary>
+        private static int PortLibre()
+        {
             var libre = new TcpListener(IPAddress.Loopback, 0);
             libre.Start();
             var port = ((IPEndPoint)libre.LocalEndpoint).Port;
             libre.Stop();
-            File.WriteAllLines(Path.Combine(dossier, "compte.txt"), compte);
-            serveur = new NetEntreprises.Serveur(port, Path.Combine(dossier, "compte.txt"), "fiches.xml");
+            return port;
         }
 
         public void Dispose()
@@ -85,11 +91,7 @@ namespace BackEnd.Tests
         [Fact]
         public void NetworkFailureIsReportedNotThrown()
         {
-            var libre = new TcpListener(IPAddress.Loopback, 0);
-            libre.Start();
-            var ferme = "serveur=http://127.0.0.1:" + ((IPEndPoint)libre.LocalEndpoint).Port;
-            libre.Stop();
-            var (sortie, xml) = Lancer("fonction=ListeDepot", "debutplage=2000-01-01", ferme);
+            var (sortie, xml) = Lancer("fonction=ListeDepot", "debutplage=2000-01-01", "serveur=http://127.0.0.1:" + PortLibre());
             Assert.Contains("Error code: ", sortie);
             Assert.Null(xml);
         }
