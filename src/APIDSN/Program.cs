@@ -63,7 +63,6 @@ namespace APIDSN
                         VersionLogiciel = split[1];
                         break;
                     case "token":
-                        string token = split[1];
                         break;
                     case "identifiant":
                         id = split[1];
@@ -213,7 +212,7 @@ Response Status Code is OK and StatusDescription is: {0}",
                 // On success the whole response body is returned and used by every caller as the
                 // session token in the Authorization header. On an HTTP error the exception
                 // message is returned instead, and callers pass that message on as the token.
-                Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd().ToString();
+                Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 response.Close();
             }
             catch (WebException exc)
@@ -223,7 +222,7 @@ Response Status Code is OK and StatusDescription is: {0}",
                 // content is not kept.
                 using (WebResponse resp = exc.Response)
                 {
-                    Flux_Retour = exc.Message.ToString();
+                    Flux_Retour = exc.Message;
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
                     Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
                     using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
@@ -291,7 +290,7 @@ Response Status Code is OK and StatusDescription is: {0}",
 Response Status Code is OK and StatusDescription is: {0}",
                     response.StatusDescription);
                 }
-                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd().ToString();
+                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 //Génère le chemin pour enregistrer le flux retour
                 XmlDocument obj = JsonConvert.DeserializeXmlNode(Flux_Retour);
                 // The output path is CheminRetour + "\" + NomFichier + ".xml", for example
@@ -309,7 +308,7 @@ Response Status Code is OK and StatusDescription is: {0}",
             {
                 using (WebResponse resp = exc.Response)
                 {
-                    Token = exc.Message.ToString();
+                    Token = exc.Message;
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
                     Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
                     using (Stream stm = resp?.GetResponseStream() ?? Stream.Null)
@@ -352,7 +351,7 @@ Response Status Code is OK and StatusDescription is: {0}",
                 // The body is parsed as XML before saving, so a response that is not well-formed
                 // XML throws XmlException. That exception is not a WebException and is not caught
                 // here.
-                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd().ToString();
+                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 response.Close();
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(Flux_Retour);
@@ -362,7 +361,7 @@ Response Status Code is OK and StatusDescription is: {0}",
             {
                 using (WebResponse resp = exc.Response)
                 {
-                    Token = exc.Message.ToString();
+                    Token = exc.Message;
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
                     Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
                     using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
@@ -394,7 +393,7 @@ Response Status Code is OK and StatusDescription is: {0}",
 Response Status Code is OK and StatusDescription is: {0}",
                     response.StatusDescription);
                 }
-                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd().ToString();
+                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 response.Close();
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(Flux_Retour);
@@ -405,7 +404,7 @@ Response Status Code is OK and StatusDescription is: {0}",
             {
                 using (WebResponse resp = exc.Response)
                 {
-                    Token = exc.Message.ToString();
+                    Token = exc.Message;
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
                     Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
                     using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
@@ -436,7 +435,7 @@ Response Status Code is OK and StatusDescription is: {0}",
 Response Status Code is OK and StatusDescription is: {0}",
                     response.StatusDescription);
                 }
-                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd().ToString();
+                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 response.Close();
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(Flux_Retour);
@@ -446,7 +445,7 @@ Response Status Code is OK and StatusDescription is: {0}",
             {
                 using (WebResponse resp = exc.Response)
                 {
-                    Token = exc.Message.ToString();
+                    Token = exc.Message;
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
                     Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
                     using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
@@ -477,7 +476,7 @@ Response Status Code is OK and StatusDescription is: {0}",
 Response Status Code is OK and StatusDescription is: {0}",
                     response.StatusDescription);
                 }
-                Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd().ToString();
+                Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 response.Close();
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(Flux_Retour);
@@ -490,7 +489,7 @@ Response Status Code is OK and StatusDescription is: {0}",
             {
                 using (WebResponse resp = exc.Response)
                 {
-                    Token = exc.Message.ToString();
+                    Token = exc.Message;
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
                     Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
                     using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
@@ -526,7 +525,7 @@ Response Status Code is OK and StatusDescription is: {0}",
 Response Status Code is OK and StatusDescription is: {0}",
                     response.StatusDescription);
                 }
-                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd().ToString();
+                string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 response.Close();
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(Flux_Retour);
@@ -537,7 +536,7 @@ Response Status Code is OK and StatusDescription is: {0}",
             {
                 using (WebResponse resp = exc.Response)
                 {
-                    Token = exc.Message.ToString();
+                    Token = exc.Message;
                     HttpWebResponse httpResp = (HttpWebResponse)resp;
                     Console.WriteLine("Error code: {0}", (object)httpResp?.StatusCode ?? exc.Status);
                     using (Stream stream = resp?.GetResponseStream() ?? Stream.Null)
