@@ -162,7 +162,7 @@ namespace APIDSN
                     break;
             }
         }
-        private static void InsertSoapEnvelopeIntoWebRequest1(string xml, HttpWebRequest webRequest)
+        private static void InsertXmlIntoWebRequest(string xml, HttpWebRequest webRequest)
         {
             // The body is written in Encoding.Default, UTF-8 on .NET, XML's default and the encoding
             // the parameter file was read with, so the credentials go out as they were read.
@@ -182,8 +182,7 @@ namespace APIDSN
             // Set Content-type header
             newReq.ContentType = "application/xml";
             // Every request uses the same "Client-DSN (<version>)" User-Agent built from the
-            // version parameter. The other methods read the static field, not their own
-            // VersionLogicel argument, so the value parsed in Main applies throughout.
+            // version parameter.
             newReq.UserAgent = "Client-DSN (" + VersionLogiciel + ")";
             string str = "";
             // Services 25 and 97 sign in with SIRET, name, first name, password and service code.
@@ -199,7 +198,7 @@ namespace APIDSN
             {
                 str = "<identifiants><identifiant>"+SecurityElement.Escape(Nom)+"</identifiant><motdepasse>"+SecurityElement.Escape(Mdp)+"</motdepasse></identifiants>";
             }
-            InsertSoapEnvelopeIntoWebRequest1(str, newReq);
+            InsertXmlIntoWebRequest(str, newReq);
             try
             {
                 HttpWebResponse response = (HttpWebResponse)newReq.GetResponse();
@@ -292,11 +291,11 @@ Response Status Code is OK and StatusDescription is: {0}",
                 }
                 string Flux_Retour = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 //Génère le chemin pour enregistrer le flux retour
-                XmlDocument obj = JsonConvert.DeserializeXmlNode(Flux_Retour);
+                XmlDocument doc = JsonConvert.DeserializeXmlNode(Flux_Retour);
                 // The output path is CheminRetour + "\" + NomFichier + ".xml", for example
                 // C:\retours and depot1 give C:\retours\depot1.xml. Save replaces an existing file
                 // of that name.
-                obj.Save(CheminRetour + "\\" + NomFichier + ".xml");
+                doc.Save(CheminRetour + "\\" + NomFichier + ".xml");
                 response.Close();
                 //Supprime le fichier compressé envoyé sur le serveur
                 if (System.IO.File.Exists(CheminDepot + ".gz"))
@@ -318,10 +317,10 @@ Response Status Code is OK and StatusDescription is: {0}",
             }
 
         }
-        public static void ListeDepot(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogicel, string DebutPlage, string FinPlage, string CheminRetour, string NomFichier)
+        public static void ListeDepot(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogiciel, string DebutPlage, string FinPlage, string CheminRetour, string NomFichier)
         {
             string url = Uri_Consultation;
-            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogicel);
+            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogiciel);
 
             HttpWebRequest newReq;
             // A range is used only when both bounds are set, for example debutplage=A and
@@ -371,10 +370,10 @@ Response Status Code is OK and StatusDescription is: {0}",
             }
 
         }
-        public static void ListeDepotIdentifiant(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogicel, string Identifiant, string CheminRetour, string NomFichier)
+        public static void ListeDepotIdentifiant(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogiciel, string Identifiant, string CheminRetour, string NomFichier)
         {
             string url = Uri_Consultation;
-            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogicel);
+            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogiciel);
 
             // The flow identifier from the "identifiant" parameter is appended as the last path
             // segment.
@@ -414,12 +413,12 @@ Response Status Code is OK and StatusDescription is: {0}",
             }
 
         }
-        public static void ListeDepotSiren(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogicel, string Siren, string CheminRetour, string NomFichier)
+        public static void ListeDepotSiren(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogiciel, string Siren, string CheminRetour, string NomFichier)
         {
             // Worker-condition certificates for a SIREN are listed from the download host, not the
             // consultation host.
             string url = Uri_Telechargement;
-            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogicel);
+            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogiciel);
   
             HttpWebRequest newReq = (HttpWebRequest)WebRequest.Create(url + "lister-fiches-siren/1.0/" + Siren);
             newReq.Method = "GET";
@@ -454,13 +453,13 @@ Response Status Code is OK and StatusDescription is: {0}",
                 }
             }
         }
-        public static void Telechargement(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogicel, string url, string CheminRetour, string NomFichier)
+        public static void Telechargement(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogiciel, string url, string CheminRetour, string NomFichier)
         {
             string Flux_Retour;
             // The request goes to the exact URL given by the "url" parameter, not to one of the
             // configured hosts. The session token is still attached, so it is sent to whatever
             // host that URL names.
-            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogicel);
+            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogiciel);
 
             HttpWebRequest newReq = (HttpWebRequest)WebRequest.Create(url);
             newReq.Method = "GET";
@@ -499,10 +498,10 @@ Response Status Code is OK and StatusDescription is: {0}",
             }
         }
 
-        public static void ConsultationFPOC(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogicel, string DateDebut, string CheminRetour, string NomFichier)
+        public static void ConsultationFPOC(string Siret, string Nom, string Prenom, string Mdp, string Service, string VersionLogiciel, string DateDebut, string CheminRetour, string NomFichier)
         {
             string url = Uri_Telechargement;
-            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogicel);
+            string Token = Authentification(Siret, Nom, Prenom, Mdp, Service, VersionLogiciel);
             // These ServicePointManager settings are process-wide and must be set before the
             // request is created so they apply to it. They are set only on this path, after the
             // sign-in call has already gone out with the defaults.
